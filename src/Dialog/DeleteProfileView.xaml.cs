@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.IO.Ports;
-using UsbLibrary;
 using System.Windows.Threading;
 
 namespace Camera_Control.View.Dialog

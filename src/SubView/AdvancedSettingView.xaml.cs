@@ -7,6 +7,7 @@ using System.Windows.Markup;
 using System.Windows.Controls;
 using System.Threading.Tasks;
 using System.Management;
+using Camera_Control.ViewModel;
 
 namespace Camera_Control.View.SubView
 {
