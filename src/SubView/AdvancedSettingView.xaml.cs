@@ -350,7 +350,7 @@ namespace Camera_Control.View.SubView
           min = 100;
           max = 300;
           step = 1;
-          gammaDefault = 0;
+          gammaDefault = 100;
         }
         else
         {
@@ -609,11 +609,10 @@ namespace Camera_Control.View.SubView
     {
       if (CameraData.videoSource != null)
       {
-        // The camera is set to Auto first. Setting the slider afterwards raises
-        // Gainslider_ValueChanged, which writes the default again with the Manual flag, so Manual
-        // is the mode left in effect.
-        CameraData.videoSource.SetVideoProperty(VideoProcAmpProperty.Gain, gainDefault, VideoProcAmpFlags.Auto);
+        // The slider is set first: its ValueChanged writes the default with the Manual flag, so
+        // Auto is written last and stays in effect.
         Gainslider.Value = gainDefault;
+        CameraData.videoSource.SetVideoProperty(VideoProcAmpProperty.Gain, gainDefault, VideoProcAmpFlags.Auto);
       }
     }
     #endregion
@@ -663,8 +662,8 @@ namespace Camera_Control.View.SubView
     {
       if (CameraData.videoSource != null)
       {
-        CameraData.videoSource.SetVideoProperty(VideoProcAmpProperty.Saturation, saturationDefault, VideoProcAmpFlags.Auto);
         Saturationslider.Value = saturationDefault;
+        CameraData.videoSource.SetVideoProperty(VideoProcAmpProperty.Saturation, saturationDefault, VideoProcAmpFlags.Auto);
       }
     }
     #endregion
@@ -714,8 +713,8 @@ namespace Camera_Control.View.SubView
     {
       if (CameraData.videoSource != null)
       {
-        CameraData.videoSource.SetVideoProperty(VideoProcAmpProperty.Brightness, brightnessDefault, VideoProcAmpFlags.Auto);
         Brightnessslider.Value = brightnessDefault;
+        CameraData.videoSource.SetVideoProperty(VideoProcAmpProperty.Brightness, brightnessDefault, VideoProcAmpFlags.Auto);
       }
     }
     #endregion
@@ -765,8 +764,8 @@ namespace Camera_Control.View.SubView
     {
       if (CameraData.videoSource != null)
       {
-        CameraData.videoSource.SetVideoProperty(VideoProcAmpProperty.Contrast, contrastDefault, VideoProcAmpFlags.Auto);
         Contrastslider.Value = contrastDefault;
+        CameraData.videoSource.SetVideoProperty(VideoProcAmpProperty.Contrast, contrastDefault, VideoProcAmpFlags.Auto);
       }
     }
     #endregion
@@ -816,8 +815,8 @@ namespace Camera_Control.View.SubView
     {
       if (CameraData.videoSource != null)
       {
-        CameraData.videoSource.SetVideoProperty(VideoProcAmpProperty.Sharpness, sharpnessDefault, VideoProcAmpFlags.Auto);
         Sharpnessslider.Value = sharpnessDefault;
+        CameraData.videoSource.SetVideoProperty(VideoProcAmpProperty.Sharpness, sharpnessDefault, VideoProcAmpFlags.Auto);
       }
     }
     #endregion
@@ -879,8 +878,8 @@ namespace Camera_Control.View.SubView
     {
       if (CameraData.videoSource != null)
       {
-        CameraData.videoSource.SetVideoProperty(VideoProcAmpProperty.Hue, hueDefault, VideoProcAmpFlags.Auto);
         Hueslider.Value = hueDefault;
+        CameraData.videoSource.SetVideoProperty(VideoProcAmpProperty.Hue, hueDefault, VideoProcAmpFlags.Auto);
       }
     }
     #endregion
@@ -930,8 +929,8 @@ namespace Camera_Control.View.SubView
     {
       if (CameraData.videoSource != null)
       {
-        CameraData.videoSource.SetVideoProperty(VideoProcAmpProperty.Gamma, gammaDefault, VideoProcAmpFlags.Auto);
         Gammaslider.Value = gammaDefault;
+        CameraData.videoSource.SetVideoProperty(VideoProcAmpProperty.Gamma, gammaDefault, VideoProcAmpFlags.Auto);
       }
     }
     #endregion
@@ -1011,11 +1010,9 @@ namespace Camera_Control.View.SubView
         }
 
         //Hue
-        CameraData.videoSource.SetVideoProperty(VideoProcAmpProperty.Hue, hueDefault, VideoProcAmpFlags.Manual);
-        // The Hue default is written to the camera in Manual mode before the profile value. This
-        // leaves a known hue when p.Hue is out of range. If p.Hue equals the slider's current
-        // value, ValueChanged does not fire, so the camera keeps hueDefault while the slider shows
-        // p.Hue.
+        Hueslider.Value = hueDefault;
+        // The Hue default goes through the slider before the profile value. This leaves a known
+        // hue when p.Hue is out of range, and the camera always holds what the slider shows.
         if (p.Hue >= Hueslider.Minimum && p.Hue <= Hueslider.Maximum)
         {
           Hueslider.Value = p.Hue;

@@ -46,7 +46,15 @@ namespace Camera_Control.View.SubView
             {
                 XmlSerializer mySerializer = new XmlSerializer(typeof(List<Profile>));
                 StreamReader myStream = new StreamReader(path);
-                allProfiles = (List<Profile>)mySerializer.Deserialize(myStream);
+                try
+                {
+                    allProfiles = (List<Profile>)mySerializer.Deserialize(myStream);
+                }
+                catch (InvalidOperationException)
+                {
+                    // An empty or corrupt file, e.g. after an interrupted save, holds no profiles.
+                    allProfiles = new List<Profile>();
+                }
                 myStream.Close();
 
                 // A file whose only entry is named "Default" with no Device is emptied and
