@@ -105,7 +105,7 @@ namespace Camera_Control.View.SubView
         Dispatcher.BeginInvoke(new ThreadStart(() =>
         {
           BrightnessSlider.IsEnabled = true;
-          Brightnessslider.IsEnabled = true; ;
+          Brightnessslider.IsEnabled = true;
           BrightnessAdd.IsEnabled = true;
           BrightnessReduce.IsEnabled = true;
           BrightnessReset.IsEnabled = true;
@@ -387,7 +387,7 @@ namespace Camera_Control.View.SubView
     {
       int min, max, step, currentValue = 0;
       VideoProcAmpFlags flag = VideoProcAmpFlags.None;
-      bool isSuccess = false; ;
+      bool isSuccess = false;
       long iTime = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
 
       // For this vid/pid pair the current gain is never read, so isSuccess stays false. The gain
